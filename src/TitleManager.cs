@@ -12,7 +12,7 @@ public class TitleManager : MonoBehaviour {
 	/// Start this instance.
 	/// </summary>
 	private void Start () {
-		// The spawned object must be named "StageNumber" for the Find below to keep it across
+		// The spawned copy is named "StageNumber(Clone)", the name the Find below keeps across
 		// scenes.
 		Instantiate (stageNumber);
 		// Every visit to the title screen resets the selected stage to 1.
@@ -23,7 +23,7 @@ public class TitleManager : MonoBehaviour {
 		buttonX = Screen.width / 2f - buttonWidth / 2f;
 		buttonY = Screen.height / 1.2f;
 
-		DontDestroyOnLoad (GameObject.Find ("StageNumber"));
+		DontDestroyOnLoad (GameObject.Find ("StageNumber(Clone)"));
 	}
 
 	/// <summary>
