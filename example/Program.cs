@@ -66,8 +66,8 @@ public static class Program {
 	/// <summary>Name, tag, world position and, once a camera exists, the screen point counted from the top left.</summary>
 	static void print (Transform t, string indent) {
 		string line = indent + t.name + " [" + t.tag + "] " + t.position;
-		if (Camera.main != null) {
-			Vector3 s = Camera.main.WorldToScreenPoint (t.position);
+		Vector3 s = Camera.main == null ? Vector3.zero : Camera.main.WorldToScreenPoint (t.position);
+		if (s.z > 0) {
 			line += string.Format (" screen {0:0} {1:0}", s.x, Screen.height - s.y);
 		}
 		Console.WriteLine (line);
