@@ -52,9 +52,10 @@ public class TacticsManager : MonoBehaviour {
 	/// </summary>
 	private void Awake ()
 	{
-		// count is static, so it must be reset each time a stage loads, before Start schedules the
-		// countdown.
+		// count and destroyScore are static, so they must be reset each time a stage loads, before
+		// Start schedules the countdown.
 		count = 3;
+		destroyScore = 0;
 		Debug.Log(StageNumber.stageNumber);
 		// stageNumber is 1-based, so enemyPlacement[0] holds stage 1. A stage number of 0 or above
 		// the array length throws here.
@@ -364,8 +365,7 @@ public class TacticsManager : MonoBehaviour {
 		Time.timeScale = 0.0f;
 	}
 	/// <summary>
-	/// This is static and never reset in this class, so its value stays from one stage load to the
-	/// next.
+	/// Static so that the units can add to it; Awake resets it when a stage loads.
 	/// </summary>
 	public static int destroyScore = 0;
 
@@ -443,10 +443,6 @@ public class TacticsManager : MonoBehaviour {
 		case 14:
 			break;
 		case 15:
-			break;
-		case 16:
-			// Stage 16 is not set up by Awake; stage 15's speed buttons unlock through the
-			// clearedStage check above.
 			noticeMessage = "You have cleared all games!!\nNow you may use the optional tactics time!\n\nThank you for playing!";
 			break;
 		default:

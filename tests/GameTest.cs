@@ -28,6 +28,26 @@ public abstract class GameTest {
 		Run ("click 960 980");
 	}
 
+	/// <summary>Places a standard ship on the strategy screen and starts the battle, then waits out the count.</summary>
+	protected static void ToBattle (int stage = 1, int clearedStage = 0) {
+		ToStrategy (stage, clearedStage);
+		Run ("click 100 200", "click 1280 800", "click 1700 1000", "wait 3.5");
+	}
+
+	/// <summary>Runs frames until the condition holds, for at most that many real seconds.</summary>
+	protected static bool WaitFor (System.Func<bool> condition, float seconds) {
+		for (int i = 0; i < seconds * 60 && !condition (); i++) Engine.Frame ();
+		return condition ();
+	}
+
+	protected static GUI.Drawn Timer () {
+		return Engine.Drawn.First (d => d.kind == "Label" && d.rect.x == 1646);
+	}
+
+	protected static bool Ended () {
+		return Drawn ("backTexture") != null;
+	}
+
 	/// <summary>The money label beside the money picture on the strategy screen.</summary>
 	protected static int Money () {
 		int i = Engine.Drawn.FindIndex (d => d.text == "moneyTexture");
