@@ -118,7 +118,7 @@ public static class Scenes {
 		GameObject m = Engine.Prefab (make ("PlayerMissile", Vector3.zero, "PlayerMissile", PLAYER_BULLET));
 		m.AddComponent<SphereCollider> ().radius = 0.3f;
 		Missile script = m.AddComponent<Missile> ();
-		script.speed = 12;
+		script.speed = 60;
 		script.offensivePower = power;
 		return m;
 	}

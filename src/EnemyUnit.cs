@@ -215,8 +215,9 @@ public class EnemyUnit : MonoBehaviour {
 	void OnTriggerEnter(Collider collider){
 		switch(collider.tag){
 			case "PlayerBullet":
+			case "PlayerMissile":
 				// Every hit deals at least 1 damage, however high the defense.
-				float damage= collider.GetComponent<Bullet>().offensivePower - defensePower;
+				float damage= (collider.tag == "PlayerBullet" ? collider.GetComponent<Bullet>().offensivePower : collider.GetComponent<Missile>().offensivePower) - defensePower;
 				if(damage <= 0){
 					damage = 1;
 				}

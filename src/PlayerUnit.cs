@@ -160,7 +160,7 @@ public class PlayerUnit : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// One shot per cooldown; only PlayerBullet instances are told their target.
+	/// One shot per cooldown; PlayerBullet and PlayerMissile instances are told their target.
 	/// </summary>
 	public void attack(Collider enemy){
 		if(!attacking){
@@ -169,6 +169,9 @@ public class PlayerUnit : MonoBehaviour {
 			switch(bulletInstance.tag){
 			case "PlayerBullet":
 				bulletInstance.GetComponent<Bullet>().setTarget(enemy);
+				break;
+			case "PlayerMissile":
+				bulletInstance.GetComponent<Missile>().setTarget(enemy);
 				break;
 		
 			}

@@ -58,6 +58,23 @@ public abstract class GameTest {
 		return GameObject.Find (objectName).transform.childCount;
 	}
 
+	/// <summary>What the lines print.</summary>
+	protected static string Output (params string[] lines) {
+		System.IO.TextWriter console = System.Console.Out;
+		System.IO.StringWriter output = new System.IO.StringWriter ();
+		System.Console.SetOut (output);
+		try {
+			Run (lines);
+		} finally {
+			System.Console.SetOut (console);
+		}
+		return output.ToString ();
+	}
+
+	protected static EnemyUnit[] Enemies () {
+		return GameObject.FindGameObjectsWithTag ("EnemyUnits").Select (e => e.GetComponent<EnemyUnit> ()).ToArray ();
+	}
+
 	protected static T Script<T> (string objectName) where T : class {
 		return GameObject.Find (objectName).GetComponent<T> ();
 	}

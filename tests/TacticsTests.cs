@@ -130,6 +130,9 @@ public class TacticsTests : GameTest {
 	public void EscortStageWonWhenKeyUnitReachesGoal () {
 		ToBattle (4, 3);
 		Script<PlayerUnit> ("keyShip").hp = 100000;
+		GameObject.Find ("ship").transform.position = GameObject.Find ("Goal").transform.position;
+		Run ("wait 0.1");
+		Assert.False (Ended ());
 		Assert.True (WaitFor (Ended, 60));
 		Assert.NotNull (Drawn ("勝　利"));
 		Vector3 goal = GameObject.Find ("Goal").transform.position, key = GameObject.Find ("keyShip").transform.position;
