@@ -185,6 +185,11 @@ public static class Scenes {
 		TacticsManager m = add<TacticsManager> (new GameObject ("TacticsManager"));
 		m.enemyPlacement = new GameObject[15];
 		for (int stage = 1; stage <= 15; stage++) m.enemyPlacement [stage - 1] = enemyPlacement (stage);
+		new GameObject ("OrderManager").AddComponent<OrderManager> ();
+		GameObject sound = new GameObject ("SoundManager");
+		sound.AddComponent<AudioSource> ();
+		add<SoundManager> (sound);
+		new GameObject ("SelectedUnitHalo");
 		m.countPlane = new GameObject[4];
 		for (int i = 0; i < 4; i++) {
 			m.countPlane [i] = Engine.Prefab (new GameObject ("count" + i));
