@@ -54,7 +54,9 @@ public static class Program {
 			else inspect (found);
 			break;
 		case "load":
+			// The scene loads at the end of a frame and draws in the next.
 			Application.LoadLevel (w [1]);
+			Engine.Frame ();
 			Engine.Frame ();
 			break;
 		default:

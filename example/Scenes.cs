@@ -13,6 +13,7 @@ public static class Scenes {
 		Engine.RegisterScene ("StageScene", stage);
 		Engine.RegisterScene ("StrategyScene", strategy);
 		Engine.RegisterScene ("TacticsScene", tactics);
+		Engine.RegisterScene ("SampleScene", sample);
 		Physics.IgnoreLayerCollision (PLAYER, PLAYER_BULLET);
 		Physics.IgnoreLayerCollision (ENEMY, ENEMY_BULLET);
 	}
@@ -45,6 +46,12 @@ public static class Scenes {
 
 	static void stage () {
 		add<StageManager> (new GameObject ("StageManager"));
+	}
+
+	static void sample () {
+		new GameObject ("MoveSample").AddComponent<MoveSample> ();
+		new GameObject ("RotateSample").AddComponent<RotateSample> ();
+		new GameObject ("SampleInfo").AddComponent<SampleInfo> ();
 	}
 
 	static void strategy () {
