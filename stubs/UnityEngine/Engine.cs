@@ -114,6 +114,10 @@ namespace UnityEngine {
 
 		/// <summary>Removes every root object not kept, then builds and awakens the scene.</summary>
 		public static void Load (string name) {
+			if (!scenes.ContainsKey (name)) {
+				Debug.LogError ("Level '" + name + "' couldn't be loaded: it is not registered");
+				return;
+			}
 			foreach (GameObject g in live ().Where (g => g.transform.parent == null && !g.kept).ToList ()) remove (g);
 			SceneName = name;
 			built = new List<GameObject> ();

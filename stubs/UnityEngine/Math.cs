@@ -30,7 +30,6 @@ namespace UnityEngine {
 		public static Quaternion Euler (float x, float y, float z) {
 			return axis (y, 0, 1, 0) * axis (x, 1, 0, 0) * axis (z, 0, 0, 1);
 		}
-		public static Quaternion Euler (Vector3 e) { return Euler (e.x, e.y, e.z); }
 		public static Quaternion Inverse (Quaternion q) { return new Quaternion (-q.x, -q.y, -q.z, q.w); }
 
 		public static Quaternion operator * (Quaternion a, Quaternion b) {

@@ -145,10 +145,7 @@ namespace UnityEngine {
 			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse (parentTransform.rotation) * value; }
 		}
-		public Vector3 localEulerAngles {
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler (value); }
-		}
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } }
 		/// <summary>Setting the parent keeps the world position and rotation.</summary>
 		public Transform parent {
 			get { return parentTransform; }
