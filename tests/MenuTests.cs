@@ -6,7 +6,8 @@ public class MenuTests : GameTest {
 	public void TitleStartOpensStageScreenAtStageOne () {
 		StageNumber.stageNumber = 7;
 		Engine.Load ("TitleScene");
-		Run ("wait 0", "click 960 950");
+		Assert.Contains ("sound: audioClip", Output ("wait 0"));
+		Run ("click 960 950");
 		Assert.Equal ("StageScene", Engine.SceneName);
 		Assert.Equal (1, StageNumber.stageNumber);
 		Assert.NotNull (Drawn ("STAGE1"));
