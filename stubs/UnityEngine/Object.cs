@@ -30,8 +30,7 @@ namespace UnityEngine {
 		/// <summary>Removes the object at the end of the frame that comes that many scaled seconds on.</summary>
 		public static void Destroy (Object obj, float t) {
 			if (isNull (obj)) return;
-			GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
-			Engine.destroyAt (go, Engine.clock + t);
+			Engine.destroyAt ((GameObject)obj, Engine.clock + t);
 		}
 		/// <summary>Takes a component off its object at once.</summary>
 		public static void DestroyImmediate (Object obj) {
@@ -39,10 +38,7 @@ namespace UnityEngine {
 			c.removed = true;
 			c.gameObject.components.Remove (c);
 		}
-		public static void DontDestroyOnLoad (Object target) {
-			GameObject go = target as GameObject ?? ((Component)target).gameObject;
-			go.kept = true;
-		}
+		public static void DontDestroyOnLoad (Object target) { ((GameObject)target).kept = true; }
 	}
 
 	public class GameObject : Object {
