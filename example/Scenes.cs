@@ -75,7 +75,7 @@ public static class Scenes {
 		m.longFortress = ship ("longFortress", 300, 0, 0, 5, 5, 15, 18);
 		m.shortFortress = ship ("shortFortress", 400, 0, 0, 6, 3, 15, 6);
 		m.supplyFortress = ship ("supplyFortress", 300, 0, 0, 5, 5, 8, 8);
-		supply (m.supplyFortress, PLAYER);
+		supply (m.supplyFortress);
 		m.assemblyFortress = ship ("assemblyFortress", 400, 0, 0, 5, 5, 10, 10);
 		m.assemblyFortress.AddComponent<AssemblyFortress> ().assembledObject = m.standardShip;
 		m.playerDefaultPlacement = new GameObject[16];
@@ -162,8 +162,8 @@ public static class Scenes {
 		return Engine.Prefab (s);
 	}
 
-	static void supply (GameObject fortress, int layer) {
-		GameObject area = child (fortress, "SupplyArea", 10, layer);
+	static void supply (GameObject fortress) {
+		GameObject area = child (fortress, "SupplyArea", 10, PLAYER);
 		area.AddComponent<SupplyUnit> ().supplyParticle = particle ("supply", 1, new AudioClip ("supplyClip"));
 		Engine.Prefab (area);
 	}
