@@ -17,7 +17,11 @@ public class Missile : MonoBehaviour {
 	private void move(){
 		
 		// Restarts the tween toward the target every frame; target must be set before the first
-		// Update.
+		// Update. A target destroyed before the missile arrives takes the missile with it.
+		if (target == null) {
+			Destroy (gameObject);
+			return;
+		}
 		iTween.MoveTo(gameObject, iTween.Hash("position", target.transform, "speed", speed, "easetype", iTween.EaseType.easeInSine));
 	}
 	

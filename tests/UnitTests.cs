@@ -162,6 +162,13 @@ public class UnitTests : GameTest {
 		}
 		Assert.True (missileHit);
 		Assert.Equal ("PlayerMissile", Script<PlayerUnit> ("longShip(Clone)").armament.tag);
+		// A target destroyed before the missile arrives takes the missile with it.
+		EnemyUnit target = enemies.First (e => !e.forOffensive);
+		GameObject missile = Object.Instantiate (Script<PlayerUnit> ("longShip(Clone)").armament, target.transform.position + new Vector3 (0, 0, -5), Quaternion.identity) as GameObject;
+		missile.GetComponent<Missile> ().setTarget (target.GetComponent<Collider> ());
+		Object.Destroy (target.gameObject);
+		Run ("wait 1");
+		Assert.True (missile == null);
 	}
 
 	[Fact]
