@@ -274,7 +274,7 @@ public class PlayerUnit : MonoBehaviour {
 	/// Only clears the target when the caller is the current target.
 	/// </summary>
 	public void deleteTargetObject(GameObject callingObject){
-		targetedObjects.RemoveAll(itsObject => itsObject == targetObject);
+		targetedObjects.RemoveAll(itsObject => itsObject == callingObject);
 		if(callingObject.Equals(targetObject)){
 			targetObject = null;
 			shouldMoving = false;
