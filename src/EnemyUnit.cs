@@ -213,6 +213,8 @@ public class EnemyUnit : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider collider){
+		// Destroy waits for the frame's end, so a unit that died this frame takes no more hits.
+		if (hp <= 0) return;
 		switch(collider.tag){
 			case "PlayerBullet":
 			case "PlayerMissile":

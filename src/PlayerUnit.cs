@@ -179,6 +179,8 @@ public class PlayerUnit : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider collider){
+		// Destroy waits for the frame's end, so a unit that died this frame takes no more hits.
+		if(hp <= 0) return;
 		switch(collider.tag){
 		case "EnemyBullet":
 			// Each hit does at least 1 damage, however high the defense. Example: power 10 against
