@@ -130,27 +130,26 @@ public class EnemyUnit : MonoBehaviour {
 		shouldTurn = true;
 		shouldMoving = false;
 		deltaAngle = 0;
-		//向かう座標と自分の座標のＮｏｔｅ
-		float angle_dy = (gameObject.transform.position.x-vec.x);
-		float angle_dx = -1*(gameObject.transform.position.z-vec.z);
-		float angle_sita = Mathf.Atan2 (angle_dx, angle_dy);	
+		//向かう座標と自分の座標の差
+		float x = (gameObject.transform.position.x-vec.x);
+		float y = -1*(gameObject.transform.position.z-vec.z);
+		float radian = Mathf.Atan2 (y, x);	
 		// Wraps to 0..2π so the degree conversion gives a non-negative base.
-		if (angle_sita < 0) {
-			angle_sita+=2*Mathf.PI;
+		if (radian < 0) {
+			radian+=2*Mathf.PI;
 		}
-		float batu_sita = angle_sita * 360 / (2 * Mathf.PI) - 90;
-		if (batu_sita < 0) {
-			batu_sita += 360;
+		float degree = radian * 360 / (2 * Mathf.PI) - 90;
+		if (degree < 0) {
+			degree += 360;
 		}
-		float aSita = gameObject.transform.localEulerAngles.y;
-		if (batu_sita > aSita) {
-			angle = batu_sita - aSita;
+		float currentAngle = gameObject.transform.localEulerAngles.y;
+		if (degree > currentAngle) {
+			angle = degree - currentAngle;
 		} else {
-			angle = aSita - batu_sita;
+			angle = currentAngle - degree;
 		}
 		
-		float differ = batu_sita - aSita;
-		if (differ > 0) {
+		if (degree - currentAngle > 0) {
 			angleDirection = true;
 		} else {
 			angleDirection = false;

@@ -115,8 +115,7 @@ public class PlayerUnit : MonoBehaviour {
 		}else{
 			angle = currentAngle - degree; 
 		}
-		float temp = degree - currentAngle;
-		if(temp > 0){
+		if(degree - currentAngle > 0){
 			angleDirection = true;
 		}else{
 			angleDirection = false;
