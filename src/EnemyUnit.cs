@@ -252,7 +252,7 @@ public class EnemyUnit : MonoBehaviour {
 
 			foreach (GameObject obj in inRangeObjects) {
 				if(obj != null){
-					obj.GetComponent<PlayerUnit>().deleteInRangedObject(gameObject);
+					obj.GetComponent<PlayerUnit>().deleteInRangeObject(gameObject);
 				}
 			}
 			TacticsManager.destroyScore += 100;
@@ -378,7 +378,7 @@ public class EnemyUnit : MonoBehaviour {
 			inRangeObjects.Add (collider.gameObject);
 		}
 
-		collider.GetComponent<PlayerUnit>().setInRangedObject(gameObject);
+		collider.GetComponent<PlayerUnit>().setInRangeObject(gameObject);
 
 		if (forOffensive) {
 			// Offensive units switch to the first unit seen; defensive ones keep a target once
@@ -393,7 +393,7 @@ public class EnemyUnit : MonoBehaviour {
 
 	public void notifyEnemyOutRange(Collider collider){
 		collider.GetComponent<PlayerUnit>().deleteTargetedObject(gameObject);
-		collider.GetComponent<PlayerUnit>().deleteInRangedObject(gameObject);
+		collider.GetComponent<PlayerUnit>().deleteInRangeObject(gameObject);
 		deleteInRangeObject(collider.gameObject);
 		if (forOffensive) {
 			Debug.Log("攻撃ユニットの範囲外通知");

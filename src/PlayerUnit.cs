@@ -35,7 +35,7 @@ public class PlayerUnit : MonoBehaviour {
 	private bool slightlyDamaged;
 	private bool seriouslyDamaged;
 	private List<GameObject> targetedObjects = new List<GameObject>();
-	private List<GameObject> inRangedObjects = new List<GameObject>();
+	private List<GameObject> inRangeObjects = new List<GameObject>();
 	public bool key ;
 
 	// Use this for initialization
@@ -232,7 +232,7 @@ public class PlayerUnit : MonoBehaviour {
 						obj.GetComponent<EnemyUnit>().deleteTargetObject(this.gameObject);
 					}
 				}
-				foreach(GameObject obj in inRangedObjects){
+				foreach(GameObject obj in inRangeObjects){
 					if(obj != null){
 						obj.GetComponent<EnemyUnit>().deleteInRangeObject(this.gameObject);
 					}
@@ -250,9 +250,9 @@ public class PlayerUnit : MonoBehaviour {
 			targetedObjects.Add(targeted);
 		}
 	}
-	public void setInRangedObject(GameObject entered){
-		if(!inRangedObjects.Contains(entered)){
-			inRangedObjects.Add(entered);
+	public void setInRangeObject(GameObject entered){
+		if(!inRangeObjects.Contains(entered)){
+			inRangeObjects.Add(entered);
 		}
 	}
 	public void setTargetObject(GameObject targetObject){
@@ -286,8 +286,8 @@ public class PlayerUnit : MonoBehaviour {
 	public void deleteTargetedObject(GameObject callingObject){
 		targetedObjects.RemoveAll(itsObject => itsObject == callingObject);
 	}
-	public void deleteInRangedObject(GameObject callingObject){
-		inRangedObjects.RemoveAll(itsObject => itsObject == callingObject);
+	public void deleteInRangeObject(GameObject callingObject){
+		inRangeObjects.RemoveAll(itsObject => itsObject == callingObject);
 	}
 
 
