@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Enemy AI: turns in place, then moves, re-aims at a chased target, fires on cooldown and tracks
@@ -39,8 +40,8 @@ public class EnemyUnit : MonoBehaviour {
 	public static GameObject keyUnit = null;
 	public bool key;
 	public bool forOffensive;
-	private System.Collections.Generic.List<GameObject> targetedObjects = new System.Collections.Generic.List<GameObject>();
-	private System.Collections.Generic.List<GameObject> inRangeObjects = new System.Collections.Generic.List<GameObject>();
+	private List<GameObject> targetedObjects = new List<GameObject>();
+	private List<GameObject> inRangeObjects = new List<GameObject>();
 
 	// Use this for initialization
 
@@ -423,10 +424,10 @@ public class EnemyUnit : MonoBehaviour {
 	public void setAssembledOption(Vector3 vec){
 		transform.position = vec;
 		// Assumes a manager clone named after the current stage number exists.
-		string parentTag = "EnemyUnitManager" + StageNumber.stageNumber + "(Clone)";
-		Debug.Log (parentTag);
+		string parentName = "EnemyUnitManager" + StageNumber.stageNumber + "(Clone)";
+		Debug.Log (parentName);
 		Debug.Log (gameObject.transform.parent);
-		transform.parent = GameObject.Find(parentTag).transform;
+		transform.parent = GameObject.Find(parentName).transform;
 		forOffensive = true;
 		// Set directly, so chasing does not start until the periodic recheck fires.
 		targetObject = keyUnit;
