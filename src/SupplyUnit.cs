@@ -39,9 +39,9 @@ public class SupplyUnit : MonoBehaviour {
 	 */
 	void OnTriggerEnter(Collider collider) {
 		//自身の持つコライダを除外
-		if (collider.gameObject != base.gameObject.transform.parent.gameObject) {
+		if (collider.gameObject != gameObject.transform.parent.gameObject) {
 			// 親がプレイヤーユニットなら
-			if(base.gameObject.transform.parent.tag == "PlayerUnits") {
+			if(gameObject.transform.parent.tag == "PlayerUnits") {
 				if(collider.tag == "PlayerUnits") {
 					Debug.Log("adding :" + collider.gameObject);
 					inRangeObjects.Add(collider.gameObject);
@@ -60,7 +60,7 @@ public class SupplyUnit : MonoBehaviour {
 	 */
 	void OnTriggerExit(Collider collider) {
 		// 親がプレイヤーユニットなら
-		if(base.gameObject.transform.parent.tag == "PlayerUnits") {
+		if(gameObject.transform.parent.tag == "PlayerUnits") {
 			if(collider.tag == "PlayerUnits") {
 				Debug.Log("removing :" + collider.gameObject);
 				inRangeObjects.Remove(collider.gameObject);
