@@ -296,18 +296,18 @@ public class TacticsManager : MonoBehaviour {
 	public void confirmTotalUnitNum (string unitManager)
 	{
 		if (unitManager == "PlayerUnitManager") {
-			GameObject[] object1 = GameObject.FindGameObjectsWithTag ("PlayerUnits");
+			GameObject[] playerUnits = GameObject.FindGameObjectsWithTag ("PlayerUnits");
 			// The count includes one more object tagged PlayerUnits, so a length of 1 means no
 			// fighting units are left.
-			if (object1.Length == 1) {
+			if (playerUnits.Length == 1) {
 				defeatStage ();
 			}
 		} else if (unitManager == "EnemyUnitManager") {
-			GameObject[] object1 = GameObject.FindGameObjectsWithTag ("EnemyUnits");
+			GameObject[] enemyUnits = GameObject.FindGameObjectsWithTag ("EnemyUnits");
 			if (victoryCondition == VICTORY_CONDITION_EXTERMINATION || victoryCondition == VICTORY_CONDITION_PROTECTION) {
 				// Same offset as the player count: 1 means the last enemy is gone. Capture and
 				// escort stages are not won by wiping out the enemy.
-				if (object1.Length == 1) {
+				if (enemyUnits.Length == 1) {
 					victoryStage ();
 				}
 			}
@@ -375,17 +375,17 @@ public class TacticsManager : MonoBehaviour {
 	private int calculateScore()
 	{
 		Debug.Log ("destroyScore * " + destroyScore);
-		int playerScore = StageNumber.stageNumber;
-		int tmpScore = (int)(playerScore * 100 + timer * 3) + destroyScore;
+		int stageNo = StageNumber.stageNumber;
+		int newScore = (int)(stageNo * 100 + timer * 3) + destroyScore;
 
 		// A key that has never been saved reads as 0, so the first positive score always gets
 		// stored.
-		if (getHighScore(playerScore) < tmpScore) {
-			string key = "score" + playerScore;
-			PlayerPrefs.SetInt (key, tmpScore);
+		if (getHighScore(stageNo) < newScore) {
+			string key = "score" + stageNo;
+			PlayerPrefs.SetInt (key, newScore);
 		}
 
-		return tmpScore;
+		return newScore;
 	}
 
 	/// <summary>
