@@ -199,8 +199,8 @@ public class TacticsManager : MonoBehaviour {
 		if (!victory && !defeat) {
 			timer -= Time.deltaTime;
 		}
-		// After the result is set the timer stops at 0, but this check keeps running, so the
-		// outcome for an expired timer is applied again on every frame.
+		// After the result is set the timer stops, and an expired timer is held at 0, so its outcome
+		// is applied once.
 		if (timer < 0) {
 			timer = 0;
 			// Once time runs out, protection stages are won by surviving, and every other goal is
@@ -228,7 +228,7 @@ public class TacticsManager : MonoBehaviour {
 	/// </summary>
 	private void OnGUI()
 	{
-		GUI.Label (new Rect (Screen.width - Screen.width / 7, 0, 0, 0), "" + timer.ToString ("F2"), timerLabelStyle);
+		GUI.Label (new Rect (Screen.width - Screen.width / 7, 0, 0, 0), timer.ToString ("F2"), timerLabelStyle);
 
 		if (!(victory || defeat)) {
 			// The pause and quadruple-speed buttons appear only after all 15 stages are cleared.
@@ -315,7 +315,7 @@ public class TacticsManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Destroyeds the key unit.
+	/// A key unit was destroyed: the player's loses the stage, the enemy's wins it.
 	/// </summary>
 	/// <param name="unitManager">Unit manager.</param>
 	public void destroyedKeyUnit (string unitManager)
@@ -336,7 +336,7 @@ public class TacticsManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Victories the control.
+	/// Wins the stage.
 	/// </summary>
 	private void victoryStage ()
 	{
@@ -356,7 +356,7 @@ public class TacticsManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Defeatcontrols this instance.
+	/// Loses the stage.
 	/// </summary>
 	private void defeatStage ()
 	{
@@ -389,7 +389,7 @@ public class TacticsManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Gets the score of highscore.
+	/// Gets the stage's saved high score.
 	/// </summary>
 	/// <returns>The high score.</returns>
 	/// <param name="stageNo">Stage no.</param>
@@ -399,7 +399,7 @@ public class TacticsManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Views the release content.
+	/// Sets the notice of what the stage's first clear unlocks.
 	/// </summary>
 	private void viewReleaseContent ()
 	{
