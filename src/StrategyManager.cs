@@ -76,7 +76,7 @@ public class StrategyManager: MonoBehaviour {
 	private int SHIP_SHORT_COST = 60;
 	private int FORTRESS_STANDARD_COST = 120;
 	private int FORTRESS_OFFENSIVE_COST = 170;
-	private int FORTRESS_DEFFENSIVE_COST = 200;
+	private int FORTRESS_DEFENSIVE_COST = 200;
 	private int FORTRESS_CHEAP_COST = 80;
 	private int FORTRESS_LONG_COST = 300;
 	private int FORTRESS_SHORT_COST = 180;
@@ -210,8 +210,8 @@ public class StrategyManager: MonoBehaviour {
 	}
 		
 	private void Update() {
-		// Only clicks outside the left-third menu place a unit, so pressing a menu button never
-		// also spends money.
+		// Only clicks right of the left-third menu place a unit; the Clear, Back and Start buttons
+		// lie there too, so a click on one of them with a unit selected may also place it.
 		if(Input.GetMouseButtonDown(0) && selectedUnit != null) {
 			clickPosition = Input.mousePosition;
 			if(clickPosition.x > Screen.width / 3) { // メニュー部分ではない
@@ -273,7 +273,7 @@ public class StrategyManager: MonoBehaviour {
 		// With no selection, selectedX and selectedY are -1, which draws the highlight above and
 		// left of the visible grid.
 		GUI.DrawTexture(new Rect(buttonWidth * selectedX, buttonHeight * selectedY + tabHeight, buttonWidth, buttonHeight), selectedTexture);
-		// Cells are laid out in a 3-column grid; setSelectedUnitList takes the column then the
+		// Cells are laid out in a 3-column grid; setSelectedButton takes the column then the
 		// row, matching the rect arithmetic.
 		if(tabType == 1) {		
 			// 戦艦
@@ -281,15 +281,15 @@ public class StrategyManager: MonoBehaviour {
 				tabType = 1;
 				// Switching tabs clears only the highlight; selectedUnit and its cost stay, so
 				// clicking the field still places the last choice.
-				setSelectedUnitList(-1, -1);
+				setSelectedButton(-1, -1);
 			}
 			if(GUI.Button(new Rect (tabWidth, 0, tabWidth, tabHeight), fortressSelectedTexture)) {
 				tabType = 2;
-				setSelectedUnitList(-1, -1);
+				setSelectedButton(-1, -1);
 			}
 			if(GUI.Button(new Rect (buttonWidth * 0, buttonHeight * 0 + tabHeight, buttonWidth, buttonHeight), standardTexture)) {
 				selectedUnit = standardShip;
-				setSelectedUnitList(0, 0);
+				setSelectedButton(0, 0);
 				selectedUnitCost = SHIP_STANDARD_COST;
 			}
 			GUI.Label(new Rect(buttonWidth * 0 + buttonWidth / 5, buttonHeight * 0 + tabHeight, 0, 0), "￥" + SHIP_STANDARD_COST, costLabelStyle);			
@@ -298,13 +298,13 @@ public class StrategyManager: MonoBehaviour {
 			if(clearedStage >= 4) {
 				if(GUI.Button (new Rect(buttonWidth * 1, buttonHeight * 0 + tabHeight, buttonWidth, buttonHeight), offensiveTexture)) {
 					selectedUnit = offensiveShip;
-					setSelectedUnitList(1, 0);
+					setSelectedButton(1, 0);
 					selectedUnitCost = SHIP_OFFENSIVE_COST;
 				}
 				GUI.Label(new Rect(buttonWidth * 1 + buttonWidth / 5, buttonHeight * 0 + tabHeight, 0, 0), "￥" + SHIP_OFFENSIVE_COST, costLabelStyle);
 				if(GUI.Button(new Rect (buttonWidth * 2, buttonHeight * 0 + tabHeight, buttonWidth, buttonHeight), defensiveTexture)) {
 					selectedUnit = defensiveShip;
-					setSelectedUnitList(2, 0);
+					setSelectedButton(2, 0);
 					selectedUnitCost = SHIP_DEFENSIVE_COST;
 				}
 				GUI.Label(new Rect(buttonWidth * 2 + buttonWidth / 5, buttonHeight * 0 + tabHeight, 0, 0), "￥" + SHIP_DEFENSIVE_COST, costLabelStyle);
@@ -312,14 +312,14 @@ public class StrategyManager: MonoBehaviour {
 			if(clearedStage >= 6) {
 				if(GUI.Button (new Rect(buttonWidth * 0, buttonHeight * 1 + tabHeight, buttonWidth, buttonHeight), speedyTexture)) {
 					selectedUnit = speedyShip;
-					setSelectedUnitList(0, 1);
+					setSelectedButton(0, 1);
 					selectedUnitCost = SHIP_SPEEDY_COST;
 				}
 				GUI.Label(new Rect(buttonWidth * 0 + buttonWidth / 5, buttonHeight * 1 + tabHeight, 0, 0), "￥" + SHIP_SPEEDY_COST, costLabelStyle);
 			} if(clearedStage >= 1) { // ステージ１でクリアしていたら
 				if (GUI.Button(new Rect(buttonWidth * 1, buttonHeight * 1 + tabHeight, buttonWidth, buttonHeight), cheapTexture)) {
 					selectedUnit = cheapShip;
-					setSelectedUnitList(1, 1);
+					setSelectedButton(1, 1);
 					selectedUnitCost = SHIP_CHEAP_COST;
 				}
 				GUI.Label(new Rect(buttonWidth * 1 + buttonWidth / 5, buttonHeight * 1 + tabHeight, 0, 0), "￥" + SHIP_CHEAP_COST, costLabelStyle);
@@ -327,7 +327,7 @@ public class StrategyManager: MonoBehaviour {
 			if(clearedStage >= 6) {
 				if(GUI.Button (new Rect(buttonWidth * 2, buttonHeight * 1 + tabHeight, buttonWidth, buttonHeight), meleeTexture)) {
 					selectedUnit = meleeShip;
-					setSelectedUnitList(2, 1);
+					setSelectedButton(2, 1);
 					selectedUnitCost = SHIP_MELEE_COST;
 				}
 				GUI.Label(new Rect(buttonWidth * 2 + buttonWidth / 5, buttonHeight * 1 + tabHeight, 0, 0), "￥" + SHIP_MELEE_COST, costLabelStyle);
@@ -335,7 +335,7 @@ public class StrategyManager: MonoBehaviour {
 			if(clearedStage >= 9) {
 				if(GUI.Button (new Rect(buttonWidth * 0, buttonHeight * 2 + tabHeight, buttonWidth, buttonHeight), wideTexture)) {
 					selectedUnit = wideShip;
-					setSelectedUnitList(0, 2);
+					setSelectedButton(0, 2);
 					selectedUnitCost = SHIP_WIDE_COST;
 				}
 				GUI.Label(new Rect(buttonWidth * 0 + buttonWidth / 5, buttonHeight * 2 + tabHeight, 0, 0), "￥" + SHIP_WIDE_COST, costLabelStyle);
@@ -343,13 +343,13 @@ public class StrategyManager: MonoBehaviour {
 			if(clearedStage >= 10) {
 				if(GUI.Button (new Rect(buttonWidth * 1, buttonHeight * 2 + tabHeight, buttonWidth, buttonHeight), longTexture)) {
 					selectedUnit = longShip;
-					setSelectedUnitList(1, 2);
+					setSelectedButton(1, 2);
 					selectedUnitCost = SHIP_LONG_COST;
 				}
 				GUI.Label(new Rect(buttonWidth * 1 + buttonWidth / 5, buttonHeight * 2 + tabHeight, 0, 0), "￥" + SHIP_LONG_COST, costLabelStyle);
 				if(GUI.Button (new Rect(buttonWidth * 2, buttonHeight * 2 + tabHeight, buttonWidth, buttonHeight), shortTexture)) {
 					selectedUnit = shortShip;
-					setSelectedUnitList(2, 2);
+					setSelectedButton(2, 2);
 					selectedUnitCost = SHIP_SHORT_COST;
 				}
 				GUI.Label(new Rect(buttonWidth * 2 + buttonWidth / 5, buttonHeight * 2 + tabHeight, 0, 0), "￥" + SHIP_SHORT_COST, costLabelStyle);
@@ -357,16 +357,16 @@ public class StrategyManager: MonoBehaviour {
 		} else if(tabType == 2) {   //要塞
 			if(GUI.Button(new Rect (0, 0, tabWidth, tabHeight), warshipSelectedTexture)) {
 				tabType = 1;
-				setSelectedUnitList(-1, -1);
+				setSelectedButton(-1, -1);
 			}
 			if(GUI.Button(new Rect (tabWidth, 0, tabWidth, tabHeight), fortressTexture)) {
 				tabType = 2;
-				setSelectedUnitList(-1, -1);
+				setSelectedButton(-1, -1);
 			}
 			if(clearedStage >= 5) {
 				if(GUI.Button(new Rect (buttonWidth * 0, buttonHeight * 0 + tabHeight, buttonWidth, buttonHeight), standardTexture)) {
 					selectedUnit = standardFortress;
-					setSelectedUnitList(0, 0);
+					setSelectedButton(0, 0);
 					selectedUnitCost = FORTRESS_STANDARD_COST;
 				}
 				GUI.Label(new Rect(buttonWidth * 0 + buttonWidth / 5, buttonHeight * 0 + tabHeight, 0, 0), "￥" + FORTRESS_STANDARD_COST, costLabelStyle);
@@ -374,21 +374,21 @@ public class StrategyManager: MonoBehaviour {
 			if(clearedStage >= 7) {
 				if(GUI.Button (new Rect(buttonWidth * 1, buttonHeight * 0 + tabHeight, buttonWidth, buttonHeight), offensiveTexture)) {
 					selectedUnit = offensiveFortress;
-					setSelectedUnitList(1, 0);
+					setSelectedButton(1, 0);
 					selectedUnitCost = FORTRESS_OFFENSIVE_COST;
 				}
 				GUI.Label(new Rect(buttonWidth * 1 + buttonWidth / 5, buttonHeight * 0 + tabHeight, 0, 0), "￥" + FORTRESS_OFFENSIVE_COST, costLabelStyle);
 				if(GUI.Button (new Rect (buttonWidth * 2, buttonHeight * 0 + tabHeight, buttonWidth, buttonHeight), defensiveTexture)) {
 					selectedUnit = defensiveFortress;
-					setSelectedUnitList(2, 0);
-					selectedUnitCost = FORTRESS_DEFFENSIVE_COST;
+					setSelectedButton(2, 0);
+					selectedUnitCost = FORTRESS_DEFENSIVE_COST;
 				}
-				GUI.Label(new Rect(buttonWidth * 2 + buttonWidth / 5, buttonHeight * 0 + tabHeight, 0, 0), "￥" + FORTRESS_DEFFENSIVE_COST, costLabelStyle);
+				GUI.Label(new Rect(buttonWidth * 2 + buttonWidth / 5, buttonHeight * 0 + tabHeight, 0, 0), "￥" + FORTRESS_DEFENSIVE_COST, costLabelStyle);
 			}
 			if(clearedStage >= 8) {
 				if(GUI.Button(new Rect(buttonWidth * 0, buttonHeight * 1 + tabHeight, buttonWidth, buttonHeight), cheapTexture)) {
 					selectedUnit = cheapFortress;
-					setSelectedUnitList(0, 1);
+					setSelectedButton(0, 1);
 					selectedUnitCost = FORTRESS_CHEAP_COST;
 				}
 				GUI.Label(new Rect(buttonWidth * 0 + buttonWidth / 5, buttonHeight * 1 + tabHeight, 0, 0), "￥" + FORTRESS_CHEAP_COST, costLabelStyle);
@@ -396,13 +396,13 @@ public class StrategyManager: MonoBehaviour {
 			if(clearedStage >= 11) {
 				if(GUI.Button(new Rect (buttonWidth * 1, buttonHeight * 1 + tabHeight, buttonWidth, buttonHeight), longTexture)) {
 					selectedUnit = longFortress;
-					setSelectedUnitList(1, 1);
+					setSelectedButton(1, 1);
 					selectedUnitCost = FORTRESS_LONG_COST;
 				}
 				GUI.Label(new Rect(buttonWidth * 1 + buttonWidth / 5, buttonHeight * 1 + tabHeight, 0, 0), "￥" + FORTRESS_LONG_COST, costLabelStyle);
 				if(GUI.Button (new Rect(buttonWidth * 2, buttonHeight * 1 + tabHeight, buttonWidth, buttonHeight), shortTexture)) {
 					selectedUnit = shortFortress;
-					setSelectedUnitList(2, 1);
+					setSelectedButton(2, 1);
 					selectedUnitCost = FORTRESS_SHORT_COST;
 				}
 				GUI.Label(new Rect(buttonWidth * 2 + buttonWidth / 5, buttonHeight * 1 + tabHeight, 0, 0), "￥" + FORTRESS_SHORT_COST, costLabelStyle);
@@ -410,13 +410,13 @@ public class StrategyManager: MonoBehaviour {
 			if(clearedStage >= 12) {
 				if(GUI.Button(new Rect(buttonWidth * 0, buttonHeight * 2 + tabHeight, buttonWidth, buttonHeight), supplyTexture)) {
 					selectedUnit = supplyFortress;
-					setSelectedUnitList(0, 2);
+					setSelectedButton(0, 2);
 					selectedUnitCost = FORTRESS_SUPPLY_COST;
 				}
 				GUI.Label(new Rect(buttonWidth * 0 + buttonWidth / 5, buttonHeight * 2 + tabHeight, 0, 0), "￥" + FORTRESS_SUPPLY_COST, costLabelStyle);
 				if(GUI.Button (new Rect(buttonWidth * 1, buttonHeight * 2 + tabHeight, buttonWidth, buttonHeight), assemblyTexture)) {
 					selectedUnit = assemblyFortress;
-					setSelectedUnitList(1, 2);
+					setSelectedButton(1, 2);
 					selectedUnitCost = FORTRESS_ASSEMBLY_COST;
 				}
 				GUI.Label(new Rect(buttonWidth * 1 + buttonWidth / 5, buttonHeight * 2 + tabHeight, 0, 0), "￥" + FORTRESS_ASSEMBLY_COST, costLabelStyle);
@@ -449,7 +449,7 @@ public class StrategyManager: MonoBehaviour {
 	/*
 	 * 選択中のボタンの記録
 	 */
-	private void setSelectedUnitList(int x, int y) {
+	private void setSelectedButton(int x, int y) {
 		selectedX = x;
 		selectedY = y;
 	}
