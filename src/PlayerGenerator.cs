@@ -4,7 +4,7 @@ public class PlayerGenerator : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Survives scene loads, so generated units carry over between stages.
+		// Survives scene loads, so the placed units carry over into the battle.
 		DontDestroyOnLoad (gameObject);
 	}
 	
